@@ -1,0 +1,16 @@
+using UnityEngine;
+using LitJson;
+
+namespace NekoKaidan {
+	public static class StageLoader {
+		/// <summary>
+		/// Path is StageData/&lt;mode&gt;/Stage&lt;n&gt;; a missing asset leaves txt null and
+		/// throws.
+		/// </summary>
+		public static Stage load(Mode mode, int stageNo) {
+			TextAsset txt = Resources.Load("StageData/" + mode.ToString() + "/Stage" + stageNo) as TextAsset;
+			Stage data = JsonMapper.ToObject<Stage>(txt.text);
+			return data;
+		}
+	}
+}

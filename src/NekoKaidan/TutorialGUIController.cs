@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Belravio;
+
+namespace NekoKaidan {
+	public class TutorialGUIController : MonoBehaviour {
+
+		public Button closeButton;
+		public Sprite gameStartSprite;
+
+		private bool isShownTutorial;
+
+		void Awake() {
+			isShownTutorial = Singleton<PlayerPrefsManager>.Instance.IsShownTutorial();
+
+			if(!isShownTutorial) {
+				ChangeCloseButtonSprite();
+			}
+		}
+
+		void ChangeCloseButtonSprite() {
+			closeButton.image.sprite = gameStartSprite;
+		} 
+
+		public void OnClickCloseButton() {
+			Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.SelectButton);
+
+			// A repeat viewing from Help goes back Home; the first viewing marks it seen and
+			// starts the chosen stage.
+			if(isShownTutorial) {
+				Application.LoadLevel("Home");
+			}
+			else {
+				Singleton<PlayerPrefsManager>.Instance.SetShownTutorial();
+				Application.LoadLevel("Game");
+			}
+		}
+	}
+}
