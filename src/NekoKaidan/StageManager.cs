@@ -24,12 +24,12 @@ namespace NekoKaidan {
 		public void InitStage(Mode mode)
 		{
 			var key = PlayerPrefsConstants.Stage + mode.ToString();
-			// Loads 100 states for this mode, defaulting each to Lock when nothing is saved.
-			stageStates = PlayerPrefsX.GetIntArray(key, (int)StageState.Lock, 100);
+			// Loads 100 states for this mode, defaulting each to Locked when nothing is saved.
+			stageStates = PlayerPrefsX.GetIntArray(key, (int)StageState.Locked, 100);
 
 			// Stages 1 to 3 are always playable, even on a fresh save.
 			for (int i = 1; i <= 3; ++i) {
-				if(GetStageState(i) == StageState.Lock){
+				if(GetStageState(i) == StageState.Locked){
 					OpenStage(i);
 				}
 			}
@@ -54,8 +54,8 @@ namespace NekoKaidan {
 
 			var stageIndex = stage - 1;
 
-			if(stageStates[stageIndex] == (int)StageState.Lock){
-				stageStates[stageIndex] = (int)StageState.Open;
+			if(stageStates[stageIndex] == (int)StageState.Locked){
+				stageStates[stageIndex] = (int)StageState.Opened;
 			}
 		}
 
@@ -95,7 +95,7 @@ namespace NekoKaidan {
 
 			var key = PlayerPrefsConstants.Stage + gameMode.ToString();
 			// Reads saved data, not the in-memory array, so unsaved clears are not counted.
-			var states = PlayerPrefsX.GetIntArray(key, (int)StageState.Lock, 100);
+			var states = PlayerPrefsX.GetIntArray(key, (int)StageState.Locked, 100);
 			foreach(var state in states){
 				if(state == (int)StageState.Cleared){
 					num += 1;

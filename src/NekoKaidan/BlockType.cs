@@ -1,0 +1,9 @@
+namespace NekoKaidan {
+	public enum BlockType {
+		Normal,
+		Fire,
+		Blind,
+		Front,
+		Goal
+	}
+}

@@ -1,0 +1,7 @@
+namespace NekoKaidan {
+	public enum StageType {
+		Normal,
+		Movie,
+		Campaign
+	}
+}
