@@ -65,6 +65,7 @@ namespace NekoKaidan
 		void Update ()
 		{
 			UpdateAlpha ();
+			CheckDestroy ();
 		}
 
 		void UpdateAlpha ()
