@@ -65,8 +65,8 @@ namespace UnityEngine
 			.Select((button, code) => (button, Post, "CompletePost", code.ToString())).ToArray();
 
 		/// <summary>
-		/// Closes the newest view with that button and sends its callback. The clear view's
-		/// campaign dialog opens over it, so that view stays.
+		/// Sends the callback of the newest view with that button and closes that view, but for
+		/// the clear view, which stays until hideGameClearView.
 		/// </summary>
 		internal static bool Press(string button)
 		{
@@ -75,7 +75,7 @@ namespace UnityEngine
 				return false;
 			}
 			var (_, target, method, message) = viewButtons[view].First(b => b.button == button);
-			if (button != "campaign") {
+			if (view != "NativePlugin.showGameClearView") {
 				views.Remove(view);
 			}
 			if (target != null) {
