@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 public static class Scenes
 {
 	/// <summary>
-	/// Registers the scenes, Home first, then opens Home and starts it.
+	/// Registers the scenes, Home first, then opens Home and lets it settle for a moment.
 	/// </summary>
 	public static void Start()
 	{
@@ -24,8 +24,7 @@ public static class Scenes
 		Engine.AddScene(SceneNames.Tutorial, Tutorial);
 		Engine.AddScene(SceneNames.Game, Game);
 		Application.LoadLevel(SceneNames.Top);
-		Engine.Frame();
-		Engine.Frame();
+		Engine.Wait(0.1f);
 	}
 
 	static void Home()
@@ -59,7 +58,7 @@ public static class Scenes
 		gui.soundButtonSprite = new[] { Spr("sound_off"), Spr("sound_on") };
 		gui.campaignButton = Btn("Campaign", panel, gui.OnClickCampaignButton);
 		gui.campaignButton.GetComponent<Image>().enabled = false;
-		UI("CampaignBalloon", gui.campaignButton, typeof(Image), typeof(CampaignBalloon));
+		UI("CampaignBalloon", gui.campaignButton, typeof(Image), typeof(CampaignBalloon)).GetComponent<Image>().sprite = Spr("balloon");
 		Btn("Twitter", panel, gui.OnClickTwitterButton);
 		Btn("Facebook", panel, gui.OnClickFacebookButton);
 		Btn("Rank", panel, gui.OnClickRankButton);

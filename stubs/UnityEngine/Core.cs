@@ -43,10 +43,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -114,8 +110,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-
-		public string tag => gameObject.tag;
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 	}

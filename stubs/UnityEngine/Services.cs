@@ -183,10 +183,8 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length { get; private set; }
-
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-			new AudioClip { name = name, length = (float)lengthSamples / frequency };
+			new AudioClip { name = name };
 	}
 
 	public static class AudioListener
@@ -201,7 +199,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop, playOnAwake = true;
-		public float volume = 1;
 
 		public bool isPlaying { get; private set; }
 
@@ -217,7 +214,7 @@ namespace UnityEngine
 
 		void Sound(AudioClip played)
 		{
-			if (played != null && AudioListener.volume > 0 && volume > 0) {
+			if (played != null && AudioListener.volume > 0) {
 				Engine.Print("[sound] " + played.name);
 			}
 		}

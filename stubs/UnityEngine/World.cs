@@ -53,8 +53,7 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
-		public float fraction;
+		internal float fraction;
 
 		public Transform transform => collider == null ? null : collider.transform;
 	}
@@ -76,7 +75,7 @@ namespace UnityEngine
 				float enter = 0, leave = 1;
 				if (Clip(start.x, end.x - start.x, min.x, max.x, ref enter, ref leave)
 					&& Clip(start.y, end.y - start.y, min.y, max.y, ref enter, ref leave) && enter < hit.fraction) {
-					hit = new RaycastHit2D { collider = c, fraction = enter, point = start + (end - start) * enter };
+					hit = new RaycastHit2D { collider = c, fraction = enter };
 				}
 			}
 			return hit.collider == null ? new RaycastHit2D() : hit;
@@ -136,12 +135,10 @@ namespace UnityEngine
 	/// </summary>
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 		public Bounds bounds { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-			new Sprite { texture = texture, rect = rect, bounds = new Bounds(Vector3.zero, new Vector3(rect.width / 100, rect.height / 100, 0)) };
+			new Sprite { bounds = new Bounds(Vector3.zero, new Vector3(rect.width / 100, rect.height / 100, 0)) };
 	}
 
 	public class Material : Object

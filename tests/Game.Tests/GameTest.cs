@@ -32,7 +32,6 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("CAMPAIGN_URL", new Uri(path).AbsoluteUri);
 			Engine.Reset(width, height);
 			Scenes.Start();
-			Engine.Frame();
 		}
 
 		protected static string Day(int days, string format = "yyyy/M/d") =>
