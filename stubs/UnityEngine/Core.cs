@@ -32,7 +32,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, position);
 
-		public static T FindObjectOfType<T>() where T : Object => Engine.Components<T>(true).FirstOrDefault();
+		public static T FindObjectOfType<T>() where T : Object => Engine.Components<T>().FirstOrDefault();
 	}
 
 	public sealed class GameObject : Object

@@ -70,7 +70,7 @@ namespace UnityEngine
 		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask)
 		{
 			var hit = new RaycastHit2D { fraction = float.MaxValue };
-			foreach (var c in Engine.Components<Collider2D>(false).Where(c => c.enabled && (layerMask & 1 << c.gameObject.layer) != 0)) {
+			foreach (var c in Engine.Components<Collider2D>().Where(c => c.enabled && (layerMask & 1 << c.gameObject.layer) != 0)) {
 				var (min, max) = c.Box();
 				float enter = 0, leave = 1;
 				if (Clip(start.x, end.x - start.x, min.x, max.x, ref enter, ref leave)
@@ -98,7 +98,7 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Step(float deltaTime)
 		{
-			foreach (var body in Engine.Components<Rigidbody2D>(false)) {
+			foreach (var body in Engine.Components<Rigidbody2D>()) {
 				if (body.isKinematic) {
 					body.fallSpeed = 0;
 				}
@@ -107,7 +107,7 @@ namespace UnityEngine
 					body.transform.position -= new Vector3(0, body.fallSpeed * deltaTime);
 				}
 			}
-			var colliders = Engine.Components<Collider2D>(false).Where(c => c.enabled)
+			var colliders = Engine.Components<Collider2D>().Where(c => c.enabled)
 				.Select(c => (collider: c, box: c.Box(), body: c.attachedRigidbody)).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++) {
