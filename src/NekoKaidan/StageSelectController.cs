@@ -40,8 +40,8 @@ namespace NekoKaidan {
 					//ボタン
 					Button button = columnObject.GetComponent<Button>();
 					SetupButtonImage(button, state);
-					// A listener is added on each page change without removing old ones, and it
-					// reads the number from the label when clicked.
+					// The old page's listener is removed; the new one reads the number from the label when clicked.
+					button.onClick.RemoveAllListeners();
 					button.onClick.AddListener(() => { OnClickStageButton(button); });
 					button.interactable = !(state == StageState.Locked);
 

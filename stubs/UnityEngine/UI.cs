@@ -21,6 +21,8 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction call) => listeners.Add(call);
 
+		public void RemoveAllListeners() => listeners.Clear();
+
 		public void Invoke()
 		{
 			foreach (var listener in listeners.ToArray()) {

@@ -110,6 +110,8 @@ namespace Game.Tests
 			Tap("Left");
 			Assert.Equal("51", Cell(1).GetChild(0).GetComponent<Text>().text);
 			Assert.True(Get<Button>("Right").interactable);
+			Tap("Left", "Left", "1");
+			Assert.Equal(1, Count("[sound] se_select_gamestart"));
 		}
 
 		[Fact]
