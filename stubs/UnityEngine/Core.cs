@@ -148,9 +148,18 @@ namespace UnityEngine
 		internal Coroutine waiting;
 		internal bool done;
 
+		/// <summary>
+		/// An exception ends the coroutine and is logged, as in Unity.
+		/// </summary>
 		internal void Step()
 		{
-			done = !routine.MoveNext();
+			try {
+				done = !routine.MoveNext();
+			}
+			catch (Exception e) {
+				Debug.LogError(e);
+				done = true;
+			}
 			waiting = done ? null : routine.Current as Coroutine;
 		}
 	}
