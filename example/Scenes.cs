@@ -49,9 +49,9 @@ public static class Scenes
 
 		var panel = UI("Panel", Canvas(), typeof(Panel));
 		var rect = (RectTransform)panel.transform;
-		rect.anchorMin = new Vector2(0.5f, 0);
-		rect.anchorMax = new Vector2(0.5f, 1);
-		rect.sizeDelta = new Vector2(1080, 0);
+		rect.anchorMin = new Vector2(0, 0);
+		rect.anchorMax = new Vector2(1, 1);
+		rect.sizeDelta = new Vector2(0, 0);
 		var gui = Add<HomeGUIController>("HomeGUIController");
 		Btn("Start", panel, gui.OnClickStartButton);
 		gui.soundButton = Btn("Sound", panel, gui.OnClickSoundButton);

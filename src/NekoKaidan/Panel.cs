@@ -15,9 +15,11 @@ namespace NekoKaidan {
 			// size.
 			if (MaxHeight < rt.rect.height) {
 				Log.D ("apply MaxHeight");
+				// The width is read before the anchors are centred, while it is still the stretched one.
+				float width = rt.rect.width;
 				rt.anchorMin = new Vector2 (0.5f, 0.5f);
 				rt.anchorMax = new Vector2 (0.5f, 0.5f);
-				rt.sizeDelta = new Vector2 (rt.rect.width, MaxHeight);
+				rt.sizeDelta = new Vector2 (width, MaxHeight);
 			}
 		}
 	}
