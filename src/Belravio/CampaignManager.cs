@@ -82,7 +82,11 @@ public class CampaignManager:Singleton<CampaignManager>
 	{
 		string timestamp = System.DateTime.Now.ToString("yyyyMMddHHmmssff");
 		// A timestamp query string keeps each request from hitting a cache.
+#if UNITY_IPHONE
+		string url = string.Format("{0}?{1}", iOSJsonURL, timestamp);
+#else
 		string url = string.Format("{0}?{1}", AndroidJsonURL, timestamp);
+#endif
 		
 		Log.D("キャンペーンURL:" + url);
 		
@@ -98,10 +102,14 @@ public class CampaignManager:Singleton<CampaignManager>
 		}
 		else if (www.isDone)
 		{
-			ParseCampaignJSON(www.text);
+			try {
+				ParseCampaignJSON(www.text);
+			} catch (Exception e) {
+				Log.W("Campaign JSON error: " + e.Message);
+			}
 		}
 		
-		// Called on error or timeout too, so callers must not assume new data.
+		// Called on error, timeout or an unreadable document too, so callers must not assume new data.
 		if(completeLoadDelegate != null){
 			completeLoadDelegate();
 		}

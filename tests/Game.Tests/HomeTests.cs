@@ -69,6 +69,13 @@ namespace Game.Tests
 			Engine.Wait(0.1f);
 			Assert.StartsWith(Day(0, "yyyy/MM/dd") + "-" + Day(0, "yyyy/MM/dd"), CampaignManager.Instance.GetCampaignText());
 
+			File.WriteAllText(Path.Combine(Path.GetTempPath(), "game-tests-campaign.json"), "not json");
+			bool called = false;
+			CampaignManager.Instance.LoadCampaign(() => called = true, true);
+			Engine.Wait(0.1f);
+			Assert.True(called);
+			Assert.StartsWith(Day(0, "yyyy/MM/dd") + "-", CampaignManager.Instance.GetCampaignText());
+
 			Start(Campaign(-3, -1));
 			Assert.False(CampaignManager.Instance.IsDuringCampaign());
 			Assert.False(Get<Image>("Campaign").enabled);
