@@ -15,6 +15,9 @@ namespace Belravio
 
 		public static void Show(String title, String message, String closeLabel="OK", bool toast = false)
         {
+			#if UNITY_IPHONE
+			_mgc_showAlert(title, message, closeLabel);
+			#else
             using (AndroidJavaClass alertPlugin = new AndroidJavaClass(JavaClassName))
             {
 				if(toast){
@@ -23,6 +26,7 @@ namespace Belravio
 					alertPlugin.CallStatic("showAlert", title, message, closeLabel);
 				}
             }
+			#endif
         }
     }
 }
