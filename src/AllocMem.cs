@@ -30,7 +30,6 @@ public class AllocMem : MonoBehaviour
 		if (!show || !Application.isPlaying && !showInEditor)
 			return;
 		StringBuilder builder = new StringBuilder();
-		builder.Append(" fps)");
 		// FPS is sampled from one frame about every FPSUpdateInterval seconds, not averaged.
 		if (Time.fixedTime - oldFPSUpdateTime > FPSUpdateInterval)
 		{

@@ -52,7 +52,7 @@ namespace NekoKaidan {
 		{
 			// Moves a fixed fraction of the remaining distance each frame, so the easing speed
 			// depends on frame rate.
-			this.transform.position = Vector3.Slerp (this.transform.position, this.targetPosition, 0.25f);
+			this.transform.position = Vector3.Lerp (this.transform.position, this.targetPosition, 0.25f);
 		}
 
 		/// <summary>

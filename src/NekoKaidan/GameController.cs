@@ -133,9 +133,10 @@ namespace NekoKaidan
 				return;
 			}
 
-			// Turning also starts play, but leaves the start block kinematic.
+			// Turning also starts play, and releases the start block as the first climb does.
 			if (gameState == GameState.Ready) {
 				gameState = GameState.Playing;
+				startBlock.GetComponent<Rigidbody2D> ().isKinematic = false;
 			}
 			
 			player.OnClickTurn ();

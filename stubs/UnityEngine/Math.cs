@@ -33,8 +33,6 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 
-		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
@@ -42,31 +40,7 @@ namespace UnityEngine
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
-		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-
-		/// <summary>
-		/// Turns the direction by the share t of the angle between a and b and moves the length
-		/// linearly; a zero or opposite vector falls back to Lerp.
-		/// </summary>
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float lengthA = a.magnitude, lengthB = b.magnitude;
-			if (lengthA < 1e-6f || lengthB < 1e-6f) {
-				return Lerp(a, b, t);
-			}
-			Vector3 from = a / lengthA, to = b / lengthB;
-			float cos = Math.Clamp(Dot(from, to), -1f, 1f);
-			Vector3 side = to - from * cos;
-			if (side.magnitude < 1e-6f) {
-				return cos > 0 ? from * Mathf.Lerp(lengthA, lengthB, t) : Lerp(a, b, t);
-			}
-			float angle = (float)Math.Acos(cos) * t;
-			Vector3 direction = from * (float)Math.Cos(angle) + side / side.magnitude * (float)Math.Sin(angle);
-			return direction * Mathf.Lerp(lengthA, lengthB, t);
-		}
 
 		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 	}
