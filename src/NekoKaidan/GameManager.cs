@@ -57,24 +57,24 @@ namespace NekoKaidan {
 		public void ClearStage() {
 
 			// Only a first clear counts, so clearing again never raises the ranking score.
-			if(Singleton<StageManager>.Instance.GetStageState(stageNo) != StageState.Cleared) {
+			if(StageManager.Instance.GetStageState(stageNo) != StageState.Cleared) {
 				ClearStage(stageNo);
 				int clearedStageNum = CountUpClearedStageNum();
-				Singleton<RankingManager>.Instance.Send(clearedStageNum);
+				RankingManager.Instance.Send(clearedStageNum);
 			}
 		}
 
 		private void ClearStage(int stageNo) {
 			//現在のステージをクリア
-			Singleton<StageManager>.Instance.SetCleared(stageNo);
+			StageManager.Instance.SetCleared(stageNo);
 
 			//隣のステージを開放
 			for(int i = 1; i <= 3; ++i) {
-				Singleton<StageManager>.Instance.OpenStage(stageNo + i);
+				StageManager.Instance.OpenStage(stageNo + i);
 			}
 
 			// Stage states are saved per mode after each clear.
-			Singleton<StageManager>.Instance.PutStates(mode);
+			StageManager.Instance.PutStates(mode);
 		}
 
 		private string GetModeStatePrefsKey(Mode mode) {
@@ -95,7 +95,7 @@ namespace NekoKaidan {
 
 			// Stage states for the mode are loaded before the scene change so StageSelect reads
 			// the right mode.
-			Singleton<StageManager>.Instance.InitStage(mode);
+			StageManager.Instance.InitStage(mode);
 			Application.LoadLevel("StageSelect");
 		}
 
@@ -114,8 +114,8 @@ namespace NekoKaidan {
 		}
 
 		private int CountUpClearedStageNum() {
-			int num = Singleton<PlayerPrefsManager>.Instance.GetClearedStageNum() + 1;
-			Singleton<PlayerPrefsManager>.Instance.SetClearedStageNum(num);
+			int num = PlayerPrefsManager.Instance.GetClearedStageNum() + 1;
+			PlayerPrefsManager.Instance.SetClearedStageNum(num);
 			return num;
 		}
 
@@ -125,29 +125,29 @@ namespace NekoKaidan {
 
 			// InitStage loads each mode's states before they are changed and saved, one mode at a
 			// time.
-			Singleton<StageManager>.Instance.InitStage(Mode.Normal);
+			StageManager.Instance.InitStage(Mode.Normal);
 			for(int i = 1; i <= 100; ++i) {
-				if(Singleton<StageManager>.Instance.GetStageState(i) == StageState.Locked) {
-					Singleton<StageManager>.Instance.SetStageState(i, StageState.Opened);
+				if(StageManager.Instance.GetStageState(i) == StageState.Locked) {
+					StageManager.Instance.SetStageState(i, StageState.Opened);
 				}
 			}
-			Singleton<StageManager>.Instance.PutStates(Mode.Normal);
+			StageManager.Instance.PutStates(Mode.Normal);
 
-			Singleton<StageManager>.Instance.InitStage(Mode.Hard);
+			StageManager.Instance.InitStage(Mode.Hard);
 			for(int i = 1; i <= 100; ++i) {
-				if(Singleton<StageManager>.Instance.GetStageState(i) == StageState.Locked) {
-					Singleton<StageManager>.Instance.SetStageState(i, StageState.Opened);
+				if(StageManager.Instance.GetStageState(i) == StageState.Locked) {
+					StageManager.Instance.SetStageState(i, StageState.Opened);
 				}
 			}
-			Singleton<StageManager>.Instance.PutStates(Mode.Hard);
+			StageManager.Instance.PutStates(Mode.Hard);
 
-			Singleton<StageManager>.Instance.InitStage(Mode.VeryHard);
+			StageManager.Instance.InitStage(Mode.VeryHard);
 			for(int i = 1; i <= 100; ++i) {
-				if(Singleton<StageManager>.Instance.GetStageState(i) == StageState.Locked) {
-					Singleton<StageManager>.Instance.SetStageState(i, StageState.Opened);
+				if(StageManager.Instance.GetStageState(i) == StageState.Locked) {
+					StageManager.Instance.SetStageState(i, StageState.Opened);
 				}
 			}
-			Singleton<StageManager>.Instance.PutStates(Mode.VeryHard);
+			StageManager.Instance.PutStates(Mode.VeryHard);
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace NekoKaidan {
 		public GameObject[] buttons;
 
 		void Start() {
-			bool hardLocked = Singleton<GameManager>.Instance.IsLockedMode(Mode.Hard);
+			bool hardLocked = GameManager.Instance.IsLockedMode(Mode.Hard);
 			// Before release Hard is shown unlocked, matching OnClickHardButton skipping the
 			// purchase.
 			if(!ReleaseState.IsReleased()) { 
@@ -17,9 +17,9 @@ namespace NekoKaidan {
 
 			SetupButton(Mode.Normal, false);
 			SetupButton(Mode.Hard, hardLocked);
-			SetupButton(Mode.VeryHard, Singleton<GameManager>.Instance.IsLockedMode(Mode.VeryHard));
+			SetupButton(Mode.VeryHard, GameManager.Instance.IsLockedMode(Mode.VeryHard));
 
-			Singleton<SoundManager>.Instance.PlayBGM("bgm_others");
+			SoundManager.Instance.PlayBGM("bgm_others");
 		}
 
 		public void SetupButton(Mode mode, bool isLocked) {

@@ -13,52 +13,52 @@ namespace NekoKaidan {
 		}
 
 		void CheckVeryHard() {
-			if(Singleton<GameManager>.Instance.IsLockedMode(Mode.VeryHard) == false) {
+			if(GameManager.Instance.IsLockedMode(Mode.VeryHard) == false) {
 				return;
 			}
 
 			// VeryHard opens once 20 Hard stages are cleared, checked each time this screen wakes.
-			int num = Singleton<StageManager>.Instance.GetClearedNum(Mode.Hard);
+			int num = StageManager.Instance.GetClearedNum(Mode.Hard);
 			if(num >= 20) {
-				Singleton<GameManager>.Instance.OpenMode(Mode.VeryHard);
+				GameManager.Instance.OpenMode(Mode.VeryHard);
 			}
 		}
 
 		public void OnClickNormalButton() {
-			Singleton<GameManager>.Instance.SelectMode(Mode.Normal);
-			Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.SelectButton);
+			GameManager.Instance.SelectMode(Mode.Normal);
+			SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
 		}
 
 		public void OnClickHardButton() {
 
 			// Only a locked Hard in a released build goes to purchase; otherwise Hard opens
 			// directly.
-			if(Singleton<GameManager>.Instance.IsLockedMode(Mode.Hard) && ReleaseState.IsReleased()) {
+			if(GameManager.Instance.IsLockedMode(Mode.Hard) && ReleaseState.IsReleased()) {
 				//購入処理
 				NativePlugin.UnlockHardMode();
 			}
 			else {
-				Singleton<GameManager>.Instance.SelectMode(Mode.Hard);
-				Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.SelectButton);
+				GameManager.Instance.SelectMode(Mode.Hard);
+				SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
 			}
 		}
 
 		public void OnClickVeryHardButton() {
 
-			if(Singleton<GameManager>.Instance.IsLockedMode(Mode.VeryHard)) {
+			if(GameManager.Instance.IsLockedMode(Mode.VeryHard)) {
 				Log.D("VeryHard is locked.");
 				NativePlugin.ShowVeryHardLockedMessage();
 			}
 			else {
 				Log.D("VeryHard is opened.");
-				Singleton<GameManager>.Instance.SelectMode(Mode.VeryHard);
-				Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.SelectButton);
+				GameManager.Instance.SelectMode(Mode.VeryHard);
+				SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
 			}
 		}
 
 		public void OnClickBackButton() {
 			Application.LoadLevel("Home");
-			Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.SelectButton);
+			SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace NekoKaidan {
 			NativePlugin.ShowUnlockHardCompleteMessage();
 			// The mode is saved as open before the button is redrawn, so the lock stays gone on
 			// later visits.
-			Singleton<GameManager>.Instance.OpenMode(Mode.Hard);
+			GameManager.Instance.OpenMode(Mode.Hard);
 
 			modeSelect.SetupButton(Mode.Hard, false);
 		}

@@ -152,7 +152,7 @@ namespace NekoKaidan {
 			pos.y += -0.5f;
 			linecastEnd.position = pos;
 
-			Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.Fall);
+			SoundManager.Instance.PlaySE(SoundManager.SEType.Fall);
 		}
 
 		public void OnClickClimb () {
@@ -207,7 +207,7 @@ namespace NekoKaidan {
 
 			gameController.OnFallPlayer();
 
-			Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.Surprise);
+			SoundManager.Instance.PlaySE(SoundManager.SEType.Surprise);
 
 			fastEffect.StopEffect();
 		}
@@ -235,7 +235,7 @@ namespace NekoKaidan {
 					HitObstacleBlock();
 				}
 				else if(gameController.stepCount % catSEInterval == 0) {
-					Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.Noise);
+					SoundManager.Instance.PlaySE(SoundManager.SEType.Noise);
 				}
 
 				block.StartFall();
@@ -244,7 +244,7 @@ namespace NekoKaidan {
 
 				cameraController.SetTargetPosition(transform.position);
 
-				Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.Climb);
+				SoundManager.Instance.PlaySE(SoundManager.SEType.Climb);
 
 				fastEffect.ShowEffect(direction);
 			}
@@ -255,7 +255,7 @@ namespace NekoKaidan {
 
 			gameController.OnTouchBlindBlock();
 
-			Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.Blind);
+			SoundManager.Instance.PlaySE(SoundManager.SEType.Blind);
 		}
 
 		public void HitFireBlock() {

@@ -21,7 +21,7 @@ namespace NekoKaidan {
 		}
 		
 		void Start () {
-			Singleton<SoundManager>.Instance.PlayBGM("bgm_others");
+			SoundManager.Instance.PlayBGM("bgm_others");
 		}
 
 		void SetupPage(int pageNo) {
@@ -33,7 +33,7 @@ namespace NekoKaidan {
 				Transform rowObject = stageLayout.transform.GetChild(row);
 
 				for(int column = 0; column < 5; ++column) {
-					StageState state = Singleton<StageManager>.Instance.GetStageState(stageNo);
+					StageState state = StageManager.Instance.GetStageState(stageNo);
 
 					Transform columnObject = rowObject.GetChild(column);
 
@@ -86,7 +86,7 @@ namespace NekoKaidan {
 
 		private void SetupStateIcon(Image icon, StageState state, int stageNo)  {
 
-			switch(Singleton<StageManager>.Instance.GetStageType(stageNo)) {
+			switch(StageManager.Instance.GetStageType(stageNo)) {
 				case StageType.Movie:
 					icon.sprite = iconMovie[(int)state];
 					break;
@@ -106,18 +106,18 @@ namespace NekoKaidan {
 			int stageNo = int.Parse(button.transform.GetChild(0).GetComponent<Text>().text);
 			Log.D("OnClickStageButton:" + stageNo);
 
-			Singleton<GameManager>.Instance.SelectStage(stageNo);
+			GameManager.Instance.SelectStage(stageNo);
 			// Stage entry goes through the tutorial until it has been seen once; the tutorial then
 			// opens Game.
-			if(Singleton<PlayerPrefsManager>.Instance.IsShownTutorial()) {
+			if(PlayerPrefsManager.Instance.IsShownTutorial()) {
 				Application.LoadLevel("Game");
 			}
 			else {
 				Application.LoadLevel("Tutorial");
 			}
 
-			Singleton<SoundManager>.Instance.StopBGM();
-			Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.StartStage);
+			SoundManager.Instance.StopBGM();
+			SoundManager.Instance.PlaySE(SoundManager.SEType.StartStage);
 		}
 	}
 }

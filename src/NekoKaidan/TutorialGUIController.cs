@@ -11,7 +11,7 @@ namespace NekoKaidan {
 		private bool isShownTutorial;
 
 		void Awake() {
-			isShownTutorial = Singleton<PlayerPrefsManager>.Instance.IsShownTutorial();
+			isShownTutorial = PlayerPrefsManager.Instance.IsShownTutorial();
 
 			if(!isShownTutorial) {
 				ChangeCloseButtonSprite();
@@ -23,7 +23,7 @@ namespace NekoKaidan {
 		} 
 
 		public void OnClickCloseButton() {
-			Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.SelectButton);
+			SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
 
 			// A repeat viewing from Help goes back Home; the first viewing marks it seen and
 			// starts the chosen stage.
@@ -31,7 +31,7 @@ namespace NekoKaidan {
 				Application.LoadLevel("Home");
 			}
 			else {
-				Singleton<PlayerPrefsManager>.Instance.SetShownTutorial();
+				PlayerPrefsManager.Instance.SetShownTutorial();
 				Application.LoadLevel("Game");
 			}
 		}
