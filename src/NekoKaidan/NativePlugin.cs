@@ -105,7 +105,7 @@ namespace NekoKaidan
 			var text = campaignFlag2 ? "激ムズ！ねこ階段ハマる✧٩(ↀДↀ)۶✧ 全300ステージの大ボリューム！ギフト券GETキャンペーン開催中！ #ねこ階段"
 				: "激ムズ！ねこ階段ハマる✧٩(ↀДↀ)۶✧ 全300ステージの大ボリューム！ #ねこ階段";
 
-			Belravio.SNS.PostFacebook(text, "http://bit.ly/catstairs");
+			SNS.PostFacebook(text, "http://bit.ly/catstairs");
 
 			SendAnalyticsClick("トップ", "Facebook");
 		}
@@ -121,15 +121,15 @@ namespace NekoKaidan
 		}
 
 		public static void ShowUnlockHardCompleteMessage(){
-			Belravio.Alert.Show("ロック解除", "[ちょいムズ]モードを解放しました！");
+			Alert.Show("ロック解除", "[ちょいムズ]モードを解放しました！");
 		}
 
 		public static void ShowVeryHardLockedMessage(){
-			Belravio.Alert.Show("ロック解除条件", "[ちょいムズ]を20ステージクリアすると[げきムズ]ステージに挑戦できるようになります（がんばってね）");
+			Alert.Show("ロック解除条件", "[ちょいムズ]を20ステージクリアすると[げきムズ]ステージに挑戦できるようになります（がんばってね）");
 		}
 
 		public static void ShowVeryHardUnlockedMessage(){
-			Belravio.Alert.Show("ロック解除", "[げきムズ]モードを解放しました！");
+			Alert.Show("ロック解除", "[げきムズ]モードを解放しました！");
 		}
 
 
@@ -170,7 +170,7 @@ namespace NekoKaidan
 
 			var image = GetShareImageName();
 			
-			Belravio.Log.D("stageType:" + type + " stageNo:" + stageNo + " Mode:" + mode);
+			Log.D("stageType:" + type + " stageNo:" + stageNo + " Mode:" + mode);
 
 			using(AndroidJavaClass nativePlugin = new AndroidJavaClass(PluginName)){
 				nativePlugin.CallStatic("showGameClearView", stageNo, type, mode, image);
