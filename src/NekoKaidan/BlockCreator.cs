@@ -108,7 +108,7 @@ namespace NekoKaidan
 		{
 			// Prebuilds at least 20 blocks, whole runs at a time, so the count can pass 20; with
 			// 10 total it stops at 10.
-			int lessBlock = Mathf.Min (20, totalBlock);
+			int lessBlock = Mathf.Min (Constants.InitialBlockNum, totalBlock);
 			while (spawnCounter < lessBlock) {
 				CreateBlocks ();
 			}

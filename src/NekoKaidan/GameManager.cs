@@ -13,7 +13,7 @@ namespace NekoKaidan {
 
 		protected override void Setup() {
 			// Fixed frame rate and single touch keep one finger from sending two taps at once.
-			Application.targetFrameRate = 60;
+			Application.targetFrameRate = Constants.FPS;
 			Input.multiTouchEnabled = false;
 			Screen.fullScreen = false;
 
@@ -47,7 +47,7 @@ namespace NekoKaidan {
 
 		public bool ExistNextStage() {
 			// True only when the next stage would pass 100, meaning the current stage is the last.
-			return (stageNo + 1) > 100;
+			return (stageNo + 1) > Constants.MaxStageNum;
 		}
 
 		public void SelectStage(int stage) {
@@ -69,7 +69,7 @@ namespace NekoKaidan {
 			StageManager.Instance.SetCleared(stageNo);
 
 			//隣のステージを開放
-			for(int i = 1; i <= 3; ++i) {
+			for(int i = 1; i <= Constants.NextUnlockStage; ++i) {
 				StageManager.Instance.OpenStage(stageNo + i);
 			}
 
@@ -101,10 +101,10 @@ namespace NekoKaidan {
 
 		public void SetSound(bool enable) {
 			if(enable) {
-				AudioListener.volume = 1.0f;
+				AudioListener.volume = Constants.SoundOn;
 			}
 			else { 
-				AudioListener.volume = 0.0f;
+				AudioListener.volume = Constants.SoundOff;
 			}
 			PlayerPrefsX.SetBool("sound_volume", enable);
 		}
@@ -126,7 +126,7 @@ namespace NekoKaidan {
 			// InitStage loads each mode's states before they are changed and saved, one mode at a
 			// time.
 			StageManager.Instance.InitStage(Mode.Normal);
-			for(int i = 1; i <= 100; ++i) {
+			for(int i = 1; i <= Constants.MaxStageNum; ++i) {
 				if(StageManager.Instance.GetStageState(i) == StageState.Locked) {
 					StageManager.Instance.SetStageState(i, StageState.Opened);
 				}
@@ -134,7 +134,7 @@ namespace NekoKaidan {
 			StageManager.Instance.PutStates(Mode.Normal);
 
 			StageManager.Instance.InitStage(Mode.Hard);
-			for(int i = 1; i <= 100; ++i) {
+			for(int i = 1; i <= Constants.MaxStageNum; ++i) {
 				if(StageManager.Instance.GetStageState(i) == StageState.Locked) {
 					StageManager.Instance.SetStageState(i, StageState.Opened);
 				}
@@ -142,7 +142,7 @@ namespace NekoKaidan {
 			StageManager.Instance.PutStates(Mode.Hard);
 
 			StageManager.Instance.InitStage(Mode.VeryHard);
-			for(int i = 1; i <= 100; ++i) {
+			for(int i = 1; i <= Constants.MaxStageNum; ++i) {
 				if(StageManager.Instance.GetStageState(i) == StageState.Locked) {
 					StageManager.Instance.SetStageState(i, StageState.Opened);
 				}

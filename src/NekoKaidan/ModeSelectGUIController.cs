@@ -19,7 +19,7 @@ namespace NekoKaidan {
 
 			// VeryHard opens once 20 Hard stages are cleared, checked each time this screen wakes.
 			int num = StageManager.Instance.GetClearedNum(Mode.Hard);
-			if(num >= 20) {
+			if(num >= Constants.UnlockVeryHardStageNum) {
 				GameManager.Instance.OpenMode(Mode.VeryHard);
 			}
 		}

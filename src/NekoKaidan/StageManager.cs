@@ -25,10 +25,10 @@ namespace NekoKaidan {
 		{
 			var key = PlayerPrefsConstants.Stage + mode.ToString();
 			// Loads 100 states for this mode, defaulting each to Locked when nothing is saved.
-			stageStates = PlayerPrefsX.GetIntArray(key, (int)StageState.Locked, 100);
+			stageStates = PlayerPrefsX.GetIntArray(key, (int)StageState.Locked, Constants.MaxStageNum);
 
 			// Stages 1 to 3 are always playable, even on a fresh save.
-			for (int i = 1; i <= 3; ++i) {
+			for (int i = 1; i <= Constants.InitialUnlockStage; ++i) {
 				if(GetStageState(i) == StageState.Locked){
 					OpenStage(i);
 				}
@@ -48,7 +48,7 @@ namespace NekoKaidan {
 
 		public void OpenStage(int stage) {
 			// Stages past 100 are ignored; 0 or less still throws.
-			if (stage > 100) {
+			if (stage > Constants.MaxStageNum) {
 				return;
 			}
 
@@ -60,7 +60,7 @@ namespace NekoKaidan {
 		}
 
 		public void SetStageState(int stageNo, StageState state){
-			if (stageNo > 100) {
+			if (stageNo > Constants.MaxStageNum) {
 				return;
 			}
 
@@ -95,7 +95,7 @@ namespace NekoKaidan {
 
 			var key = PlayerPrefsConstants.Stage + gameMode.ToString();
 			// Reads saved data, not the in-memory array, so unsaved clears are not counted.
-			var states = PlayerPrefsX.GetIntArray(key, (int)StageState.Locked, 100);
+			var states = PlayerPrefsX.GetIntArray(key, (int)StageState.Locked, Constants.MaxStageNum);
 			foreach(var state in states){
 				if(state == (int)StageState.Cleared){
 					num += 1;
