@@ -102,7 +102,7 @@ namespace NekoKaidan
 		{
 			SoundManager.Instance.PlaySE (SoundManager.SEType.SelectButton);
 			// The level load is queued, so the banner call still runs.
-			Application.LoadLevel ("Home");
+			Application.LoadLevel (SceneNames.Top);
 			GameManager.Instance.ShowBannerAd();
 		}
 		
@@ -120,7 +120,7 @@ namespace NekoKaidan
 		/// </summary>
 		public void OnClickRestartButton ()
 		{
-			Application.LoadLevel ("Game");
+			Application.LoadLevel (SceneNames.Game);
 			SoundManager.Instance.PlaySE (SoundManager.SEType.StartStage);
 		}
 		
@@ -152,7 +152,7 @@ namespace NekoKaidan
 			
 			SoundManager.Instance.PlaySE (SoundManager.SEType.StartStage);
 			GameManager.Instance.SelectStage (GameManager.Instance.stageNo + 1);
-			Application.LoadLevel ("Game");
+			Application.LoadLevel (SceneNames.Game);
 			GameManager.Instance.ShowBannerAd();
 		}
 
@@ -163,7 +163,7 @@ namespace NekoKaidan
 		{
 			SoundManager.Instance.PlaySE(SoundManager.SEType.StartStage);
 			GameManager.Instance.SelectStage(GameManager.Instance.stageNo + 1);
-			Application.LoadLevel("Game");
+			Application.LoadLevel(SceneNames.Game);
 			GameManager.Instance.ShowBannerAd();
 		}
 		

@@ -96,7 +96,7 @@ namespace NekoKaidan {
 			// Stage states for the mode are loaded before the scene change so StageSelect reads
 			// the right mode.
 			StageManager.Instance.InitStage(mode);
-			Application.LoadLevel("StageSelect");
+			Application.LoadLevel(SceneNames.Stage);
 		}
 
 		public void SetSound(bool enable) {

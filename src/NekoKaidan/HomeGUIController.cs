@@ -51,7 +51,7 @@ namespace NekoKaidan {
 
 		public void OnClickStartButton() {
 			SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
-			Application.LoadLevel("ModeSelect");
+			Application.LoadLevel(SceneNames.Mode);
 
 			// Marks the top screen as seen so the next Home visit shows the interstitial.
 			GameManager.Instance.isShownTopScreen = true;
@@ -98,7 +98,7 @@ namespace NekoKaidan {
 
 		public void OnClickHelpButton() {
 			SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
-			Application.LoadLevel("Tutorial");
+			Application.LoadLevel(SceneNames.Tutorial);
 
 			NativePlugin.SendAnalyticsClick("トップ", "ヘルプ");
 		}

@@ -57,7 +57,7 @@ namespace NekoKaidan {
 		}
 
 		public void OnClickBackButton() {
-			Application.LoadLevel("Home");
+			Application.LoadLevel(SceneNames.Top);
 			SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
 		}
 	}

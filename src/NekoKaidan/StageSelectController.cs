@@ -110,10 +110,10 @@ namespace NekoKaidan {
 			// Stage entry goes through the tutorial until it has been seen once; the tutorial then
 			// opens Game.
 			if(PlayerPrefsManager.Instance.IsShownTutorial()) {
-				Application.LoadLevel("Game");
+				Application.LoadLevel(SceneNames.Game);
 			}
 			else {
-				Application.LoadLevel("Tutorial");
+				Application.LoadLevel(SceneNames.Tutorial);
 			}
 
 			SoundManager.Instance.StopBGM();

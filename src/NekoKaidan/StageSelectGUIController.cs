@@ -12,7 +12,7 @@ namespace NekoKaidan {
 		}
 
 		public void OnClickBackButton() {
-			Application.LoadLevel("ModeSelect");
+			Application.LoadLevel(SceneNames.Mode);
 			SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
 		}
 

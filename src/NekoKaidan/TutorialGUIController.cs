@@ -28,11 +28,11 @@ namespace NekoKaidan {
 			// A repeat viewing from Help goes back Home; the first viewing marks it seen and
 			// starts the chosen stage.
 			if(isShownTutorial) {
-				Application.LoadLevel("Home");
+				Application.LoadLevel(SceneNames.Top);
 			}
 			else {
 				PlayerPrefsManager.Instance.SetShownTutorial();
-				Application.LoadLevel("Game");
+				Application.LoadLevel(SceneNames.Game);
 			}
 		}
 	}
