@@ -79,7 +79,7 @@ namespace NekoKaidan {
 
 		private string GetModeStatePrefsKey(Mode mode) {
 			// Keys are game_mode0, game_mode1 and so on by Mode value; unset keys count as locked.
-			return "game_mode" + (int)mode;
+			return PlayerPrefsConstants.GameMode + (int)mode;
 		}
 
 		public bool IsLockedMode(Mode mode) {
@@ -106,11 +106,11 @@ namespace NekoKaidan {
 			else { 
 				AudioListener.volume = Constants.SoundOff;
 			}
-			PlayerPrefsX.SetBool("sound_volume", enable);
+			PlayerPrefsX.SetBool(PlayerPrefsConstants.SoundVolume, enable);
 		}
 
 		public bool IsEnableSound() {
-			return PlayerPrefsX.GetBool("sound_volume", true);	//初期値:ON
+			return PlayerPrefsX.GetBool(PlayerPrefsConstants.SoundVolume, true);	//初期値:ON
 		}
 
 		private int CountUpClearedStageNum() {
