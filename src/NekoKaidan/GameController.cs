@@ -197,7 +197,7 @@ namespace NekoKaidan
 			guiController.SetGameOverMenuActive (true);
 			
 			NativePlugin.ShowResultAd();
-			NativePlugin.SendAnalyticsScreen("ゲームオーバー");
+			NativePlugin.SendAnalyticsScreen(AnalyticsConstants.ScreenNameLose);
 		}
 
 		/// <summary>

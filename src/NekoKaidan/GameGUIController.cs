@@ -39,7 +39,7 @@ namespace NekoKaidan
 		void Awake()
 		{
 			// ゲーム画面にきたことをアナリティクスに送信
-			NativePlugin.SendAnalyticsScreen("ゲーム");
+			NativePlugin.SendAnalyticsScreen(AnalyticsConstants.ScreenNameGame);
 		}
 
 		void Start ()

@@ -17,7 +17,7 @@ namespace NekoKaidan {
 		void Awake() {
 			ChangeActiveStateHelpButton();
 			ChangeActiveStateCampaignButton();
-			NativePlugin.SendAnalyticsScreen("トップ");
+			NativePlugin.SendAnalyticsScreen(AnalyticsConstants.ScreenNameTop);
 		}
 
 		void Start() {
@@ -80,7 +80,7 @@ namespace NekoKaidan {
 		public void OnClickRankButton() {
 			SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
 			RankingManager.Instance.PresentRanking();
-			NativePlugin.SendAnalyticsClick("トップ", "順位");
+			NativePlugin.SendAnalyticsClick(AnalyticsConstants.ScreenNameTop, AnalyticsConstants.LabelNameRanking);
 		}
 
 		public void OnClickSoundButton() {
@@ -88,7 +88,7 @@ namespace NekoKaidan {
 			SetupSound(!GameManager.Instance.IsEnableSound());
 			// Played after the change, so turning sound off makes this click silent.
 			SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
-			NativePlugin.SendAnalyticsClick("トップ", "音量");
+			NativePlugin.SendAnalyticsClick(AnalyticsConstants.ScreenNameTop, AnalyticsConstants.LabelNameSound);
 		}
 
 		public void OnClickNyampooButton() {
@@ -100,7 +100,7 @@ namespace NekoKaidan {
 			SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
 			Application.LoadLevel(SceneNames.Tutorial);
 
-			NativePlugin.SendAnalyticsClick("トップ", "ヘルプ");
+			NativePlugin.SendAnalyticsClick(AnalyticsConstants.ScreenNameTop, AnalyticsConstants.LabelNameHelp);
 		}
 
 		private void SetupSound(bool enableSounds) {

@@ -9,7 +9,7 @@ namespace NekoKaidan {
 
 		void Awake() {
 			CheckVeryHard();
-			NativePlugin.SendAnalyticsScreen("モード選択");
+			NativePlugin.SendAnalyticsScreen(AnalyticsConstants.ScreenNameMode);
 		}
 
 		void CheckVeryHard() {

@@ -107,7 +107,7 @@ namespace NekoKaidan
 
 			SNS.PostFacebook(text, "http://bit.ly/catstairs");
 
-			SendAnalyticsClick("トップ", "Facebook");
+			SendAnalyticsClick(AnalyticsConstants.ScreenNameTop, AnalyticsConstants.LabelNameFacebook);
 		}
 
 		public static void UnlockHardMode(){
