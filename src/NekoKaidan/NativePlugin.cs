@@ -80,7 +80,7 @@ namespace NekoKaidan
 
 		private static String GetShareImageName(){
 			var campaignFlag = CampaignManager.Instance.IsDuringCampaign();
-			var image = campaignFlag ? "share_campaign" : "share";
+			var image = campaignFlag ? Constants.ShareCampaignImage : Constants.ShareNormalImage;
 
 			return image;
 		}
@@ -89,8 +89,8 @@ namespace NekoKaidan
 
 			var campaignFlag = CampaignManager.Instance.IsDuringCampaign();
 
-			var text = campaignFlag ? "激ムズ！ねこ階段ハマる✧٩(ↀДↀ)۶✧ 全300ステージの大ボリューム！ギフト券GETキャンペーン開催中！ #ねこ階段"
-				: "激ムズ！ねこ階段ハマる✧٩(ↀДↀ)۶✧ 全300ステージの大ボリューム！ #ねこ階段";
+			var text = campaignFlag ? Constants.ShareCampaignMessage
+				: Constants.ShareNormalMessage;
 			var image = GetShareImageName();
 
 			using(AndroidJavaClass nativePlugin = new AndroidJavaClass(PluginName)){
@@ -102,8 +102,8 @@ namespace NekoKaidan
 
 			var campaignFlag2 = true;
 
-			var text = campaignFlag2 ? "激ムズ！ねこ階段ハマる✧٩(ↀДↀ)۶✧ 全300ステージの大ボリューム！ギフト券GETキャンペーン開催中！ #ねこ階段"
-				: "激ムズ！ねこ階段ハマる✧٩(ↀДↀ)۶✧ 全300ステージの大ボリューム！ #ねこ階段";
+			var text = campaignFlag2 ? Constants.ShareCampaignMessage
+				: Constants.ShareNormalMessage;
 
 			SNS.PostFacebook(text, "http://bit.ly/catstairs");
 
@@ -113,7 +113,7 @@ namespace NekoKaidan
 		public static void UnlockHardMode(){
 
 			var image = GetShareImageName();
-			var message = "激ムズ！ねこ階段ハマる✧٩(ↀДↀ)۶✧ 全300ステージの大ボリューム！ちょいムズに挑戦！ #ねこ階段";
+			var message = Constants.ShareUnlockHardMessage;
 
 			using(AndroidJavaClass nativePlugin = new AndroidJavaClass(PluginName)){
 				nativePlugin.CallStatic("showUnlockHardModeDialog", message, "http://bit.ly/catstairs", image);
