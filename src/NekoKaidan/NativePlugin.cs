@@ -80,9 +80,7 @@ namespace NekoKaidan
 
 		private static String GetShareImageName(){
 			var campaignFlag = CampaignManager.Instance.IsDuringCampaign();
-			var image = campaignFlag ? Constants.ShareCampaignImage : Constants.ShareNormalImage;
-
-			return image;
+			return campaignFlag ? Constants.ShareCampaignImage : Constants.ShareNormalImage;
 		}
 
 		public static void ShareTwitterTop(){

@@ -47,8 +47,7 @@ namespace NekoKaidan
 			swingAdjustment = Random.Range(0f, 0.2f);
 			sinAdjustment = Random.Range(0.05f, 0.1f);
 			
-			float move = Random.Range(moveSpeed, moveSpeed + 0.015f);
-			moveSpeed = move;
+			moveSpeed = Random.Range(moveSpeed, moveSpeed + 0.015f);
 			
 			FadeIn();
 		}

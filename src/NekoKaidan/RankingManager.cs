@@ -95,8 +95,7 @@ namespace NekoKaidan
 			
 			// The action is invoked even when the request failed, so callers always hear back.
 			if(actionRanking != null){
-				bool flag = !System.String.IsNullOrEmpty(uid);
-				actionRanking(flag);
+				actionRanking(!String.IsNullOrEmpty(uid));
 			}
 		}
 

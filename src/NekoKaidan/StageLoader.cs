@@ -9,8 +9,7 @@ namespace NekoKaidan {
 		/// </summary>
 		public static Stage load(Mode mode, int stageNo) {
 			TextAsset txt = Resources.Load("StageData/" + mode.ToString() + "/Stage" + stageNo) as TextAsset;
-			Stage data = JsonMapper.ToObject<Stage>(txt.text);
-			return data;
+			return JsonMapper.ToObject<Stage>(txt.text);
 		}
 	}
 }
