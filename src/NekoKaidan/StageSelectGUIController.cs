@@ -1,5 +1,4 @@
 using UnityEngine;
-using Belravio;
 
 namespace NekoKaidan {
 	public class StageSelectGUIController : MonoBehaviour {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Belravio;
 
 namespace NekoKaidan {
 	public class TutorialGUIController : MonoBehaviour {
