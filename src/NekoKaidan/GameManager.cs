@@ -79,7 +79,7 @@ namespace NekoKaidan {
 
 		private string GetModeStatePrefsKey(Mode mode) {
 			// Keys are game_mode0, game_mode1 and so on by Mode value; unset keys count as locked.
-			return PlayerPrefsConstants.GameMode + (int)mode;
+			return "game_mode" + (int)mode;
 		}
 
 		public bool IsLockedMode(Mode mode) {

@@ -8,7 +8,7 @@ namespace NekoKaidan {
 		public GameObject[] buttons;
 
 		void Start() {
-			bool hardLocked = GameManager.Instance.IsLockedMode(Mode.Hard);
+			bool hardLocked = Singleton<GameManager>.Instance.IsLockedMode(Mode.Hard);
 			// Before release Hard is shown unlocked, matching OnClickHardButton skipping the
 			// purchase.
 			if(!ReleaseState.IsReleased()) { 

@@ -33,13 +33,13 @@ namespace NekoKaidan {
 
 			// Only a locked Hard in a released build goes to purchase; otherwise Hard opens
 			// directly.
-			if(GameManager.Instance.IsLockedMode(Mode.Hard) && ReleaseState.IsReleased()) {
+			if(Singleton<GameManager>.Instance.IsLockedMode(Mode.Hard) && ReleaseState.IsReleased()) {
 				//購入処理
 				NativePlugin.UnlockHardMode();
 			}
 			else {
-				GameManager.Instance.SelectMode(Mode.Hard);
-				SoundManager.Instance.PlaySE(SoundManager.SEType.SelectButton);
+				Singleton<GameManager>.Instance.SelectMode(Mode.Hard);
+				Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.SelectButton);
 			}
 		}
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Belravio;
 
 namespace NekoKaidan {
 	public class ModeSelectNativeCallback : MonoBehaviour {
@@ -9,7 +10,7 @@ namespace NekoKaidan {
 			NativePlugin.ShowUnlockHardCompleteMessage();
 			// The mode is saved as open before the button is redrawn, so the lock stays gone on
 			// later visits.
-			GameManager.Instance.OpenMode(Mode.Hard);
+			Singleton<GameManager>.Instance.OpenMode(Mode.Hard);
 
 			modeSelect.SetupButton(Mode.Hard, false);
 		}
