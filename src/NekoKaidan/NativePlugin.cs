@@ -111,7 +111,7 @@ namespace NekoKaidan
 		public static void UnlockHardMode(){
 
 			var image = GetShareImageName();
-			var message = Constants.ShareUnlockHardMessage;
+			var message = "激ムズ！ねこ階段ハマる✧٩(ↀДↀ)۶✧ 全300ステージの大ボリューム！ちょいムズに挑戦！ #ねこ階段";
 
 			using(AndroidJavaClass nativePlugin = new AndroidJavaClass(PluginName)){
 				nativePlugin.CallStatic("showUnlockHardModeDialog", message, "http://bit.ly/catstairs", image);
